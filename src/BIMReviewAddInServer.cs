@@ -557,6 +557,12 @@ namespace LorviVia.BIMReview.InventorAddin
             }
         }
 
+        // A cylindrical face is a hole when its normal points to the axis, against the surface's own.
+        private bool IsInteriorCylindricalFace(Face inventorFace)
+        {
+            return inventorFace.IsParamReversed;
+        }
+
         private AC.Shared.Geometry.SolidModel.Edge CreateEdgeFromInventorEdge(
             Edge inventorEdge, Dictionary<Vertex,
             AC.Shared.Geometry.SolidModel.Vertex> vertexMap)
@@ -841,6 +847,34 @@ namespace LorviVia.BIMReview.InventorAddin
             {
             }
             return guid;
+        }
+
+        public void Activate(ApplicationAddInSite addInSiteObject, bool firstTime)   //called by Inventor when it loads the AddIn
+        {
+            mInventorApplication = addInSiteObject.Application;
+            mClientId = AddInGuid(this.GetType());
+
+            mExportButton = mInventorApplication.CommandManager.ControlDefinitions.AddButtonDefinition(
+                "Export", "BIMReviewExport", CommandTypesEnum.kQueryOnlyCmdType, mClientId,
+                "Exports the active document to a StruWalker file", "Export to StruWalker");
+            mExportButton.OnExecute += ExportButton_OnExecute;
+
+            mToolEvents = mInventorApplication.UserInterfaceManager.UserInterfaceEvents;
+            mToolEvents.OnResetCommandBars += ToolEvents_OnResetCommandBars;
+            mToolEvents.OnResetEnvironments += ToolEvents_OnResetEnvironments;
+            mToolEvents.OnResetRibbonInterface += ToolEvents_OnResetRibbonInterface;
+
+            if (firstTime)
+            {
+                if (mInventorApplication.UserInterfaceManager.InterfaceStyle == InterfaceStyleEnum.kRibbonInterface)
+                {
+                    this.CreateOrUpdateRibbonTools();
+                }
+                else
+                {
+                    this.CreateOrUpdateClassicTools();
+                }
+            }
         }
 
         public void Deactivate()   //called by Inventor when the AddIn is unloaded

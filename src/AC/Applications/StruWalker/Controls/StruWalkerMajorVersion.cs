@@ -1,0 +1,7 @@
+namespace AC.Applications.StruWalker.Controls
+{
+    public enum StruWalkerMajorVersion
+    {
+        V12
+    }
+}
