@@ -37,13 +37,13 @@ namespace InventorHost
 
     public class InventorWindow : Form
     {
-        private readonly InventorApplication mApplication;
+        public InventorApplication InventorApplication { get; }
         private readonly ApplicationAddInServer mAddIn;
         private readonly FlowLayoutPanel mTools = new FlowLayoutPanel { Dock = DockStyle.Fill };
 
         public InventorWindow(InventorApplication application, ApplicationAddInServer addIn)
         {
-            mApplication = application;
+            InventorApplication = application;
             mAddIn = addIn;
             Text = "Inventor stand-in - " + application.ActiveDocument.DisplayName;
             Button reset = new Button { Text = "Reset", Dock = DockStyle.Bottom };
@@ -60,7 +60,7 @@ namespace InventorHost
         public void ShowTools()
         {
             mTools.Controls.Clear();
-            foreach (var place in mApplication.UserInterfaceManager.Places())
+            foreach (var place in InventorApplication.UserInterfaceManager.Places())
             {
                 foreach (ButtonDefinition definition in place.Controls)
                 {
@@ -85,15 +85,21 @@ namespace InventorHost
             base.OnFormClosed(e);
         }
 
+        // Opens the document in the ribbon or classic interface and loads the add-in beside this program.
+        public static InventorWindow Open(string documentPath, bool classic)
+        {
+            InventorApplication application = new InventorApplication();
+            application.UserInterfaceManager.InterfaceStyle = classic ? "kClassicInterface" : "kRibbonInterface";
+            application.ActiveDocument = DocumentFile.Load(documentPath);
+            ApplicationAddInServer addIn = application.LoadAddIn(Directory.GetFiles(
+                AppDomain.CurrentDomain.BaseDirectory, "*.addin").Single());
+            return new InventorWindow(application, addIn);
+        }
+
         [STAThread]
         public static void Main(string[] args)
         {
-            InventorApplication application = new InventorApplication();
-            application.UserInterfaceManager.InterfaceStyle = args.Contains("--classic") ? "kClassicInterface" : "kRibbonInterface";
-            application.ActiveDocument = DocumentFile.Load(args.First(arg => !arg.StartsWith("--")));
-            ApplicationAddInServer addIn = application.LoadAddIn(
-                Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.addin").Single());
-            System.Windows.Forms.Application.Run(new InventorWindow(application, addIn));
+            System.Windows.Forms.Application.Run(Open(args.First(arg => !arg.StartsWith("--")), args.Contains("--classic")));
         }
     }
 }

@@ -1,25 +1,25 @@
 // Stand-in for Autodesk Inventor's user interface: ribbons, environments and command bars
 // that hold the buttons add-ins place, and the events Inventor raises when they are reset.
-using System.Collections;
 using System.Collections.Generic;
 using Inventor;
 
 namespace InventorHost
 {
-    // Items looked up by name, as Inventor's Ribbons, RibbonTabs and Environments are.
-    public class Named<T> : Dictionary<string, T>
+    public class Ribbons : Dictionary<string, Ribbon>, Inventor.Ribbons
     {
-        public T this[object index] => base[(string)index];
-
-        public new IEnumerator GetEnumerator()
-        {
-            return Values.GetEnumerator();
-        }
+        Inventor.Ribbon Inventor.Ribbons.this[object index] => this[(string)index];
     }
 
-    public class Ribbons : Named<Inventor.Ribbon>, Inventor.Ribbons { }
-    public class RibbonTabs : Named<Inventor.RibbonTab>, Inventor.RibbonTabs { }
-    public class Environments : Named<Environment> { }
+    public class RibbonTabs : Dictionary<string, RibbonTab>, Inventor.RibbonTabs
+    {
+        Inventor.RibbonTab Inventor.RibbonTabs.this[object index] => this[(string)index];
+    }
+
+    // Reaches the add-in as Inventor.Environments through InterfaceProxy.
+    public class Environments : Dictionary<string, Environment>
+    {
+        public Environment this[object index] => base[(string)index];
+    }
 
     public class Ribbon : Inventor.Ribbon
     {
@@ -122,22 +122,22 @@ namespace InventorHost
         public event UserInterfaceEventsSink_OnResetEnvironmentsEventHandler OnResetEnvironments;
         public event UserInterfaceEventsSink_OnResetRibbonInterfaceEventHandler OnResetRibbonInterface;
 
-        // Each place that holds buttons: a ribbon panel by its internal name, or an environment's command bar.
+        // Each place that holds buttons: "ribbon/tab/panel", or an environment's command bar.
         public IEnumerable<(string Place, Controls Controls)> Places()
         {
-            foreach (Ribbon ribbon in Ribbons.Values)
+            foreach (KeyValuePair<string, Ribbon> ribbon in Ribbons)
             {
-                foreach (RibbonTab tab in ribbon.RibbonTabs.Values)
+                foreach (KeyValuePair<string, RibbonTab> tab in ribbon.Value.RibbonTabs)
                 {
-                    foreach (RibbonPanel panel in tab.RibbonPanels)
+                    foreach (RibbonPanel panel in tab.Value.RibbonPanels)
                     {
-                        yield return (panel.InternalName, panel.CommandControls);
+                        yield return (ribbon.Key + "/" + tab.Key + "/" + panel.InternalName, panel.CommandControls);
                     }
                 }
             }
-            foreach (string environment in Environments.Keys)
+            foreach (KeyValuePair<string, Environment> environment in Environments)
             {
-                yield return (environment, Environments[environment].DefaultCommandBar.Controls);
+                yield return (environment.Key, environment.Value.DefaultCommandBar.Controls);
             }
         }
 
