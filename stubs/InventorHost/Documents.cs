@@ -95,16 +95,23 @@ namespace InventorHost
     }
 
     // A triangle mesh: vertex coordinates and 1-based indices, as CalculateFacets gives them,
-    // and the tolerances of facets that already exist.
+    // and the facets that already exist, each a mesh of its own, by their tolerance.
     public class SurfaceBody : Inventor.SurfaceBody
     {
-        public double[] Coordinates, Tolerances;
+        public double[] Coordinates;
         public int[] Indices;
+        public Dictionary<double, SurfaceBody> ExistingFacets;
+
+        public SurfaceBody Transformed(Matrix matrix)
+        {
+            return new SurfaceBody { Coordinates = matrix.TransformPoints(Coordinates), Indices = Indices,
+                ExistingFacets = ExistingFacets.ToDictionary(facets => facets.Key, facets => facets.Value.Transformed(matrix)) };
+        }
 
         public void GetExistingFacetTolerances(out int toleranceCount, out double[] existingTolerances)
         {
-            existingTolerances = Tolerances;
-            toleranceCount = Tolerances.Length;
+            existingTolerances = ExistingFacets.Keys.ToArray();
+            toleranceCount = existingTolerances.Length;
         }
 
         // Normals are not kept: an empty array stands for them.
@@ -118,14 +125,11 @@ namespace InventorHost
             vertexIndices = Indices;
         }
 
+        // Fails, as Inventor does, where no facets exist at that tolerance.
         public void GetExistingFacets(double tolerance, out int facetCount, out int vertexCount,
             out double[] vertexCoordinates, out double[] normalVectors, out int[] vertexIndices)
         {
-            if (!Tolerances.Contains(tolerance))
-            {
-                throw new ArgumentException("No facets exist at tolerance " + tolerance);
-            }
-            CalculateFacets(tolerance, out facetCount, out vertexCount, out vertexCoordinates, out normalVectors, out vertexIndices);
+            ExistingFacets[tolerance].CalculateFacets(tolerance, out facetCount, out vertexCount, out vertexCoordinates, out normalVectors, out vertexIndices);
         }
     }
 
@@ -178,7 +182,7 @@ namespace InventorHost
             get
             {
                 ComponentOccurrences occurrences = new ComponentOccurrences();
-                foreach (ComponentOccurrence occurrence in (IEnumerable<ComponentOccurrence>)(Document as AssemblyDocument)?.Occurrences ?? occurrences)
+                foreach (ComponentOccurrence occurrence in (Document as AssemblyDocument)?.Occurrences.ToList() ?? new List<ComponentOccurrence>())
                 {
                     occurrences.Add(new ComponentOccurrence { Name = occurrence.Name, Document = occurrence.Document,
                         LocalTransformation = occurrence.LocalTransformation, Parent = this, Style = occurrence.Style });
@@ -194,8 +198,7 @@ namespace InventorHost
                 SurfaceBodies bodies = new SurfaceBodies();
                 foreach (SurfaceBody body in (Document as PartDocument)?.SurfaceBodies ?? new SurfaceBodies())
                 {
-                    bodies.Add(new SurfaceBody { Coordinates = Transformation.TransformPoints(body.Coordinates),
-                        Indices = body.Indices, Tolerances = body.Tolerances });
+                    bodies.Add(body.Transformed(Transformation));
                 }
                 return bodies;
             }
@@ -211,7 +214,8 @@ namespace InventorHost
     public static class DocumentFile
     {
         // <Part Name> or <Assembly Name> with <PropertySet><Property Name Type Value/></PropertySet>,
-        // <Parameter Name Value/> (cm), a part's <Body Vertices Indices Tolerances/> and an assembly's
+        // <Parameter Name Value/> (cm), a part's <Body Vertices Indices> with the <Facets Tolerance Vertices Indices/>
+        // that already exist, and an assembly's
         // <Occurrence Name Matrix Color Opacity> each holding the <Part> or <Assembly> it places.
         public static Document Load(string path)
         {
@@ -231,12 +235,7 @@ namespace InventorHost
             }
             document.Parameters.AddRange(element.Elements("Parameter").Select(parameter => new Parameter
                 { Name = (string)parameter.Attribute("Name"), Value = (double)parameter.Attribute("Value") }));
-            (document as PartDocument)?.SurfaceBodies.AddRange(element.Elements("Body").Select(body => new SurfaceBody
-            {
-                Coordinates = Numbers(body.Attribute("Vertices")),
-                Indices = Numbers(body.Attribute("Indices")).Select(index => (int)index).ToArray(),
-                Tolerances = Numbers(body.Attribute("Tolerances"))
-            }));
+            (document as PartDocument)?.SurfaceBodies.AddRange(element.Elements("Body").Select(Body));
             (document as AssemblyDocument)?.Occurrences.AddRange(element.Elements("Occurrence").Select(occurrence => new ComponentOccurrence
             {
                 Name = (string)occurrence.Attribute("Name"),
@@ -245,6 +244,16 @@ namespace InventorHost
                 Style = occurrence.Attribute("Color") == null ? null : Style(Numbers(occurrence.Attribute("Color")), (double?)occurrence.Attribute("Opacity") ?? 1)
             }));
             return document;
+        }
+
+        private static SurfaceBody Body(XElement body)
+        {
+            return new SurfaceBody
+            {
+                Coordinates = Numbers(body.Attribute("Vertices")),
+                Indices = Numbers(body.Attribute("Indices")).Select(index => (int)index).ToArray(),
+                ExistingFacets = body.Elements("Facets").ToDictionary(facets => (double)facets.Attribute("Tolerance"), Body)
+            };
         }
 
         private static object Value(XElement property)
@@ -266,7 +275,7 @@ namespace InventorHost
 
         private static double[] Numbers(XAttribute numbers)
         {
-            return ((string)numbers ?? "").Split((char[])null, StringSplitOptions.RemoveEmptyEntries)
+            return ((string)numbers).Split((char[])null, StringSplitOptions.RemoveEmptyEntries)
                 .Select(number => double.Parse(number, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
         }
     }

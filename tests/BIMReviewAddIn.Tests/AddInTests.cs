@@ -30,7 +30,13 @@ public class AddInTests
         <Occurrence Name='Bracket:1' Matrix='1 0 0 5  0 1 0 0  0 0 1 0  0 0 0 1'>
           <Assembly Name='Bracket.iam'>
             <Occurrence Name='Leg:1' Matrix='0 -1 0 0  1 0 0 2  0 0 1 0  0 0 0 1' Color='10 20 30' Opacity='0.5'>
-              <Part Name='Leg.ipt'><Body Vertices='0 0 0  1 0 0  0 1 0' Indices='1 2 3' Tolerances='0.05 0.2 0.1' /></Part>
+              <Part Name='Leg.ipt'>
+                <Body Vertices='0 0 0  1 0 0  0 1 0' Indices='1 2 3'>
+                  <Facets Tolerance='0.05' Vertices='0 0 0  1 0 0  0 1 0' Indices='1 2 3' />
+                  <Facets Tolerance='0.2' Vertices='0 0 0  2 0 0  0 2 0' Indices='1 2 3' />
+                  <Facets Tolerance='0.1' Vertices='0 0 0  1 0 0  0 1 0' Indices='1 2 3' />
+                </Body>
+              </Part>
             </Occurrence>
           </Assembly>
         </Occurrence>
@@ -102,6 +108,7 @@ public class AddInTests
             Assert.Equal(2, entities.Length);
             Assert.Equal("0 1 0 0 -1 0 0 0 0 0 1 0 5 2 0 1", (string)entities[0].Attribute("Matrix"));
             Assert.Equal("7F0A141E", (string)entities[0].Attribute("Color"));
+            Assert.Equal(2, (double)entities[0].Element("Body").Elements("Vertex").ElementAt(1).Attribute("X"));
             Assert.Equal("1 0 0 0 0 1 0 0 0 0 1 0 0 0 0 1", (string)entities[1].Attribute("Matrix"));
             Assert.Equal("FF5A5A5A", (string)entities[1].Attribute("Color"));
             Assert.Equal("YES", Attributes(entities[1])["BOUGHT-OUT"]);
