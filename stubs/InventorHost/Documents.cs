@@ -164,6 +164,7 @@ namespace InventorHost
 
     // An occurrence as the top assembly sees it: its transformation and its bodies
     // are those in the top assembly's space, through every assembly above it.
+    // It reaches the add-in as Inventor.ComponentOccurrence through InterfaceProxy.
     public class ComponentOccurrence
     {
         public string Name { get; set; }
