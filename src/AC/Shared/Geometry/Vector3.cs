@@ -34,7 +34,11 @@ namespace AC.Shared.Geometry
             Vector3 from = GetNormalizedCopy();
             Vector3 to = target.GetNormalizedCopy();
             double cos = from.X * to.X + from.Y * to.Y + from.Z * to.Z;
-            return new Rotation((from * to).GetNormalizedCopy(), Math.Acos(Math.Max(-1, Math.Min(1, cos))));
+            Vector3 axis = from * to;
+            // Parallel or opposite directions have no common normal: turn about any axis normal to this one.
+            if (axis.Length == 0)
+                axis = from * (Math.Abs(from.Z) < 0.9 ? ZAxis : YAxis);
+            return new Rotation(axis.GetNormalizedCopy(), Math.Acos(Math.Max(-1, Math.Min(1, cos))));
         }
     }
 }
