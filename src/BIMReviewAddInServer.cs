@@ -912,9 +912,6 @@ namespace LorviVia.BIMReview.InventorAddin
 
         private void ExportButton_OnExecute(NameValueMap Context)
         {
-            Document activeDoc = mInventorApplication.ActiveDocument;
-
-
             mStruWalkerDocument =
                 new StruWalkerDocument(StruWalkerMajorVersion.V12);
 
@@ -923,9 +920,7 @@ namespace LorviVia.BIMReview.InventorAddin
                 mInventorApplication.ActiveDocument.DisplayName);
             mModel.Identifier = Guid.NewGuid().ToString();
 
-            StruWalkerModel model = this.mModel;
-            Vector3 columnB = Vector3.YAxis;
-			model.ModelRotation = columnB.GetRotationTo(Vector3.ZAxis).GetRotationMatrix();
+            mModel.ModelRotation = Vector3.YAxis.GetRotationTo(Vector3.ZAxis).GetRotationMatrix();
 
             this.CreateAttributeDefinitions();
 
@@ -987,12 +982,12 @@ namespace LorviVia.BIMReview.InventorAddin
             UserInterfaceManager userInterfaceManager = mInventorApplication.UserInterfaceManager;
 
             // Retrieve the assembly environment by name.
-            Inventor.Environment skFrameSettTest;
-            skFrameSettTest = userInterfaceManager.Environments["AMxAssemblyEnvironment"];
+            Inventor.Environment assemblyEnvironment;
+            assemblyEnvironment = userInterfaceManager.Environments["AMxAssemblyEnvironment"];
 
             foreach (CommandBar oCmdBar in CommandBars)
             {
-                if (oCmdBar == skFrameSettTest.PanelBar.DefaultCommandBar)
+                if (oCmdBar == assemblyEnvironment.PanelBar.DefaultCommandBar)
                 {
                     //add the export button to the default command bar for the AMx environment
                     oCmdBar.Controls.AddButton(mExportButton);
