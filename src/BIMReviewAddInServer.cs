@@ -19,8 +19,8 @@ using Color = System.Drawing.Color;
 using DateTime = System.DateTime;
 using DocumentTypeEnum = Inventor.DocumentTypeEnum;
 using FacetedSolid = AC.Shared.Geometry.SolidModel.FacetedSolid;
-using ILength = AC.Shared.Utility.Length;
 using ISolid = AC.Shared.Geometry.SolidModel.ISolid;
+using Length = AC.Shared.Utility.Length;
 using Mass = AC.Shared.Utility.Mass;
 using Matrix = Inventor.Matrix;
 using Matrix4 = AC.Shared.Geometry.Matrix4;
@@ -203,9 +203,9 @@ namespace LorviVia.BIMReview.InventorAddin
             AttributeCollection attributes = new AttributeCollection();
             if (assemblyComponent != null)
             {
-                ILength length;
-                ILength width ;
-                ILength height;
+                Length length;
+                Length width ;
+                Length height;
                 this.GetComponentDimensions(assemblyComponent as AssemblyComponentDefinition, out length, out width, out height);
 
                 attributes[mModel.GetAttributeDefinition(LengthAttributeKey)] = length;
@@ -266,9 +266,9 @@ namespace LorviVia.BIMReview.InventorAddin
             AttributeCollection attributes = new AttributeCollection();
             if (partComponent != null)
             {
-                ILength length;
-                ILength width;
-                ILength height;
+                Length length;
+                Length width;
+                Length height;
                 this.GetComponentDimensions(partComponent, out length, out width, out height);
 
                 attributes[mModel.GetAttributeDefinition(LengthAttributeKey)] = length;
@@ -747,82 +747,82 @@ namespace LorviVia.BIMReview.InventorAddin
 
         private void CreateAttributeDefinitions()
         {
-            mModel.AddAttributeDefinition(LengthAttributeKey, typeof(ILength));
-            mModel.AddAttributeDefinition(WidthAttributeKey, typeof(ILength));
-            mModel.AddAttributeDefinition(HeightAttributeKey, typeof(ILength));
+            mModel.AddAttributeDefinition(LengthAttributeKey, typeof(Length));
+            mModel.AddAttributeDefinition(WidthAttributeKey, typeof(Length));
+            mModel.AddAttributeDefinition(HeightAttributeKey, typeof(Length));
         }
 
         private void GetComponentDimensions(PartComponentDefinition component,
-                out ILength length, out ILength width, out ILength height)
+                out Length length, out Length width, out Length height)
         {
             try
             {
                 Parameter parameter = component.Parameters[LengthAttributeKey];
-                length = default(ILength);
+                length = default(Length);
                 length.Millimeters = Math.Round((double)parameter.Value * 10, 1, MidpointRounding.AwayFromZero);
             }
             catch (Exception)
             {
-                length = (ILength)0.0;
+                length = (Length)0.0;
             }
 
             try
             {
                 Parameter parameter = component.Parameters[WidthAttributeKey];
-                width = default(ILength);
+                width = default(Length);
                 width.Millimeters = Math.Round((double)parameter.Value * 10, 1, MidpointRounding.AwayFromZero);
             }
             catch (Exception)
             {
-                width = (ILength)0.0;
+                width = (Length)0.0;
             }
 
             try
             {
                 Parameter parameter = component.Parameters[HeightAttributeKey];
-                height = default(ILength);
+                height = default(Length);
                 height.Millimeters = Math.Round((double)parameter.Value * 10, 1, MidpointRounding.AwayFromZero);
             }
             catch (Exception)
             {
-                height = (ILength)0.0;
+                height = (Length)0.0;
             }
         }
 
         private void GetComponentDimensions(AssemblyComponentDefinition component,
-                out ILength length, out ILength width, out ILength height)
+                out Length length, out Length width, out Length height)
         {
             try
             {
                 Parameter parameter = component.Parameters[LengthAttributeKey];
-                length = default(ILength);
+                length = default(Length);
                 length.Millimeters = Math.Round((double)parameter.Value * 10, 1, MidpointRounding.AwayFromZero);
             }
             catch (Exception)
             {
-                length = (ILength)0.0;
+                length = (Length)0.0;
             }
 
             try
             {
                 Parameter parameter = component.Parameters[WidthAttributeKey];
-                width = default(ILength);
+                width = default(Length);
                 width.Millimeters = Math.Round((double)parameter.Value * 10, 1, MidpointRounding.AwayFromZero);
             }
             catch (Exception)
             {
-                width = (ILength)0.0;
+                width = (Length)0.0;
             }
 
             try
             {
                 Parameter parameter = component.Parameters[HeightAttributeKey];
-                height = default(ILength);
+                height = default(Length);
                 height.Millimeters = Math.Round((double)parameter.Value * 10, 1, MidpointRounding.AwayFromZero);
             }
             catch (Exception)
             {
-                height = (ILength)0.0;
+                height = (Length)0.0;
             }
         }
 
