@@ -179,7 +179,7 @@ namespace LorviVia.BIMReview.InventorAddin
                 byte blue = 255;
 
                 style.GetDiffuseColor(out red, out green, out blue);
-                diffuseColor = Color.FromArgb((int)(style.Opacity * 255), (int)red, (int)green, (int)blue);
+                diffuseColor = Color.FromArgb((int)(style.Opacity * 255), red, green, blue);
             }
 
             Body b = new Body(mModel, facetedSolid);
@@ -206,7 +206,7 @@ namespace LorviVia.BIMReview.InventorAddin
                 Length length;
                 Length width ;
                 Length height;
-                this.GetComponentDimensions(assemblyComponent as AssemblyComponentDefinition, out length, out width, out height);
+                this.GetComponentDimensions(assemblyComponent, out length, out width, out height);
 
                 attributes[mModel.GetAttributeDefinition(LengthAttributeKey)] = length;
                 attributes[mModel.GetAttributeDefinition(WidthAttributeKey)] = width;
@@ -404,7 +404,7 @@ namespace LorviVia.BIMReview.InventorAddin
                             byte blue  = 255;
 
                             style.GetDiffuseColor(out red, out green, out blue);
-                            diffuseColor = Color.FromArgb((int)(style.Opacity * 255), (int)red, (int)green, (int)blue);
+                            diffuseColor = Color.FromArgb((int)(style.Opacity * 255), red, green, blue);
                         }
 
                         Body b;
@@ -418,7 +418,7 @@ namespace LorviVia.BIMReview.InventorAddin
                         }
                         Entity e = new Entity(mModel, b, matrix, diffuseColor);    
 
-                        foreach (KeyValuePair<AttributeDefinition, object> attribute in this.GetPartAttributes(component as PartComponentDefinition))
+                        foreach (KeyValuePair<AttributeDefinition, object> attribute in this.GetPartAttributes(component))
                         {
                             e.Attributes[attribute.Key] = attribute.Value;
                         }
@@ -493,7 +493,7 @@ namespace LorviVia.BIMReview.InventorAddin
 
         private AC.Shared.Geometry.SolidModel.Surface CreateSurfaceFromInventorFace(Face inventorFace)
         {
-            Object surfaceGeometry = inventorFace.Geometry as Object;
+            Object surfaceGeometry = inventorFace.Geometry;
 
             switch (inventorFace.SurfaceType)
             {
@@ -841,7 +841,7 @@ namespace LorviVia.BIMReview.InventorAddin
 
                 GuidAttribute MyGuid = ((GuidAttribute)(GuidArray[0]));
 
-                guid = "{" + MyGuid.Value.ToString() + "}";
+                guid = "{" + MyGuid.Value + "}";
             }
             catch
             {
@@ -930,7 +930,7 @@ namespace LorviVia.BIMReview.InventorAddin
                 AssemblyDocument doc = (AssemblyDocument)
                     mInventorApplication.ActiveDocument;
 
-                AssemblyComponentDefinition assemblyComponent = doc.ComponentDefinition as AssemblyComponentDefinition;
+                AssemblyComponentDefinition assemblyComponent = doc.ComponentDefinition;
                 AttributeCollection attributes = this.GetAssemblyAttributes(assemblyComponent, ref boughtOut);
                 Assembly assembly = new Assembly(mModel);
                 foreach (KeyValuePair<AttributeDefinition, object> attribute in attributes)
@@ -939,8 +939,7 @@ namespace LorviVia.BIMReview.InventorAddin
                 }
 
                 this.TraverseAssembly(
-                    ((AssemblyDocument)
-                    mInventorApplication.ActiveDocument).ComponentDefinition.Occurrences, assembly);
+                    doc.ComponentDefinition.Occurrences, assembly);
 
                 if (assembly != null)
                 {
