@@ -939,7 +939,7 @@ namespace LorviVia.BIMReview.InventorAddin
                 }
 
                 this.TraverseAssembly(
-                    doc.ComponentDefinition.Occurrences, assembly);
+                    assemblyComponent.Occurrences, assembly);
 
                 if (assembly != null)
                 {
